@@ -3,6 +3,7 @@ namespace GxPictureLib.Tests
     using System;
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
     using GxPictureLib.StandIn;
     using Xunit;
 
@@ -86,6 +87,10 @@ namespace GxPictureLib.Tests
             GxPictureStandIn.RaiseErrorDetected(this.control, 1);
             this.events.ErrorDetected -= second;
             GxPictureStandIn.RaiseErrorDetected(this.control, 2);
+            Guid eventsId = typeof(_IGxPictureEvents).GUID;
+            IConnectionPoint point;
+            ((IConnectionPointContainer)(Marshal.GetObjectForIUnknown(this.control))).FindConnectionPoint(ref eventsId, out point);
+            Assert.Equal(0, Marshal.ReleaseComObject(point));
             this.events.ErrorDetected += first;
             GxPictureStandIn.RaiseErrorDetected(this.control, 3);
 
